@@ -240,7 +240,7 @@ public class Trigger : MonoBehaviour
 					PlayerPrefs.SetInt ("ClothesEd", Public.ClothesNumbEd);
 				} else {
 					Public.ClothesNumb = 0;
-					Public.ClothesNumb = 0;
+					Public.ClothesNumbEd = 0;
 					GameObject.Find ("Public").GetComponent<Public> ().ChanegClothse ();
 					PlayerPrefs.SetInt ("Clothes", 0);
 					PlayerPrefs.SetInt ("ClothesEd", 0);
