@@ -328,9 +328,7 @@ public class Item : MonoBehaviour
 					}
 				}
 				
-				// RaycastAll takes a direction, but here the second argument is a position. Hits
-				// depend on where Point lies, not purely on facing.
-				RaycastHit2D[] hit =  Physics2D.RaycastAll(Point.transform.position, Point.transform.position + Vector3.right *player.transform.localScale.x * 50);
+				RaycastHit2D[] hit =  Physics2D.RaycastAll(Point.transform.position, Vector3.right *player.transform.localScale.x);
 				
 				Debug.DrawLine(Point.transform.position, Point.transform.position + Vector3.right *player.transform.localScale.x * 40);
 				
