@@ -150,7 +150,7 @@ namespace UnityEngine
 
         internal static void DestroyLater(Object target, float seconds) => timers.Add(new Timer { target = target, time = seconds });
 
-        internal static IEnumerable<Collider2D> Colliders() =>
+        internal static List<Collider2D> Colliders() =>
             Active.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         /// <summary>Runs a coroutine to its first yield; it goes on in later frames.</summary>
@@ -200,7 +200,11 @@ namespace UnityEngine
                 foreach (FieldInfo field in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
                     object value = field.GetValue(c);
-                    if (value is IList || value is IDictionary)
+                    if (value is Array array)
+                    {
+                        field.SetValue(c, array.Clone());
+                    }
+                    else if (value is IList || value is IDictionary)
                     {
                         field.SetValue(c, Activator.CreateInstance(field.FieldType, value));
                     }
@@ -291,7 +295,7 @@ namespace UnityEngine
         /// </summary>
         static void Touch()
         {
-            List<Collider2D> all = Colliders().ToList();
+            List<Collider2D> all = Colliders();
             List<GameObject> bodies = all.Select(c => c.Body).ToList();
             HashSet<(Collider2D, Collider2D)> seen = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
