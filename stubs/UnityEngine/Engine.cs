@@ -58,7 +58,7 @@ namespace UnityEngine
         /// <summary>Loads a scene now: the old objects are gone and the builder makes the new ones.</summary>
         public static void Open(string name)
         {
-            Action build = scenes.FirstOrDefault(s => s.name == name).build ?? throw new ArgumentException("Scene '" + name + "' has no builder");
+            Action build = Builder(name);
             Clear();
             Scene = name;
             build();
@@ -140,10 +140,7 @@ namespace UnityEngine
 
         internal static void LoadAtEndOfFrame(string name, AsyncOperation operation)
         {
-            if (!scenes.Any(s => s.name == name))
-            {
-                throw new ArgumentException("Scene '" + name + "' has no builder");
-            }
+            Builder(name);
             pendingScene = name;
             pendingOperation = operation;
         }
@@ -226,6 +223,9 @@ namespace UnityEngine
             }
             return copy;
         }
+
+        static Action Builder(string name) =>
+            scenes.FirstOrDefault(s => s.name == name).build ?? throw new ArgumentException("Scene '" + name + "' has no builder");
 
         static List<MonoBehaviour> Scripts() => Active.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
