@@ -23,17 +23,25 @@ namespace UnityEngine
         public Vector2 size = new Vector2(1, 1);
         public Vector2 offset;
 
-        internal Vector2 Min => new Vector2(Center.x - Half.x, Center.y - Half.y);
-        internal Vector2 Max => Center + Half;
+        /// <summary>The box's corners in the world, from one reading of the position and scale.</summary>
+        internal void Box(out Vector2 min, out Vector2 max)
+        {
+            Vector3 scale = transform.WorldScale;
+            Vector3 at = transform.position;
+            float x = at.x + offset.x * scale.x;
+            float y = at.y + offset.y * scale.y;
+            float halfX = System.Math.Abs(size.x * scale.x) / 2;
+            float halfY = System.Math.Abs(size.y * scale.y) / 2;
+            min = new Vector2(x - halfX, y - halfY);
+            max = new Vector2(x + halfX, y + halfY);
+        }
 
-        Vector3 Scale => transform.WorldScale;
-
-        Vector2 Center => (Vector2)transform.position + new Vector2(offset.x * Scale.x, offset.y * Scale.y);
-
-        Vector2 Half => new Vector2(System.Math.Abs(size.x * Scale.x) / 2, System.Math.Abs(size.y * Scale.y) / 2);
-
-        internal bool Overlaps(Collider2D other) =>
-            Min.x < other.Max.x && other.Min.x < Max.x && Min.y < other.Max.y && other.Min.y < Max.y;
+        internal bool Overlaps(Collider2D other)
+        {
+            Box(out Vector2 min, out Vector2 max);
+            other.Box(out Vector2 otherMin, out Vector2 otherMax);
+            return min.x < otherMax.x && otherMin.x < max.x && min.y < otherMax.y && otherMin.y < max.y;
+        }
 
         /// <summary>The body a collider belongs to: the nearest object up from it with a Rigidbody2D, or its own.</summary>
         internal GameObject Body
@@ -82,7 +90,8 @@ namespace UnityEngine
             {
                 float enter = 0;
                 float exit = float.MaxValue;
-                if (Slab(origin.x, d.x, c.Min.x, c.Max.x, ref enter, ref exit) && Slab(origin.y, d.y, c.Min.y, c.Max.y, ref enter, ref exit))
+                c.Box(out Vector2 min, out Vector2 max);
+                if (Slab(origin.x, d.x, min.x, max.x, ref enter, ref exit) && Slab(origin.y, d.y, min.y, max.y, ref enter, ref exit))
                 {
                     hits.Add(new RaycastHit2D { collider = c, point = origin + new Vector2(d.x * enter, d.y * enter), distance = enter });
                 }
