@@ -143,13 +143,19 @@ public class CameraScr : MonoBehaviour
                 Player._Item.GetComponent<Item>().KeepDown(true);
             }
             Time.timeScale = 0f;
-            UI.SetActive(false);
+            if (UI != null)
+            {
+                UI.SetActive(false);
+            }
             EscMain.SetActive(true);
         }
         else if (Time.timeScale == 0f)
         {
             Time.timeScale = 1f;
-            UI.SetActive(true);
+            if (UI != null)
+            {
+                UI.SetActive(true);
+            }
             EscMain.SetActive(false);
         }
     }

@@ -134,5 +134,11 @@ public class PlayerTests : Play
         Assert.Equal(1, Time.timeScale);
         Assert.False(Obj("EscMain").activeSelf);
         Assert.True(Obj("UI").activeSelf);
+        Get<CameraScr>("Main Camera").UI = null;
+        Press(KeyCode.Escape);
+        Assert.True(Obj("EscMain").activeSelf);
+        Press(KeyCode.Escape);
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Obj("EscMain").activeSelf);
     }
 }
