@@ -675,24 +675,23 @@ public class Story_0 : MonoBehaviour
             }
         }
         // The x window is 0.1, so it only fires when the player lands almost exactly on the door.
-        // The saved flag depends on ThisTime, and since ThisTime is never 3's peer here after the
-        // first DayTime, night sets only "_1".
+        // The saved flag follows ThisTime: morning "_1_0", noon "_1_1", night "_1_2".
         if (System.Math.Abs(player.transform.position.y - ChangeSceneWay.transform.position.y) < 5)
         {
             if (System.Math.Abs(player.transform.position.x - ChangeSceneWay.transform.position.x) < 0.1f)
             {
 
-                if (ThisTime == 0)
+                if (ThisTime == 1)
                 {
                     PlayerPrefs.SetInt("_1_0", 1);
                     PlayerPrefs.SetInt("_1", 1);
                 }
-                if (ThisTime == 1)
+                if (ThisTime == 2)
                 {
                     PlayerPrefs.SetInt("_1_1", 1);
                     PlayerPrefs.SetInt("_1", 1);
                 }
-                if (ThisTime == 2)
+                if (ThisTime == 3)
                 {
                     PlayerPrefs.SetInt("_1_2", 1);
                     PlayerPrefs.SetInt("_1", 1);

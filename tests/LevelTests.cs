@@ -90,9 +90,12 @@ public class LevelTests : Play
         Press(KeyCode.M);
         Assert.Equal(0, PlayerPrefs.GetInt("First"));
         Assert.True(Player.sleep);
+        WalkTo(-85.5f);
+        Press(KeyCode.UpArrow);
+        Assert.Equal(3, Get<Story_0>("Story").ThisTime);
         Player.transform.position = At("Door_4_Point");
         Frames(40, KeyCode.LeftArrow);
-        Assert.Equal(1, PlayerPrefs.GetInt("_1"));
+        Assert.Equal((1, 1), (PlayerPrefs.GetInt("_1"), PlayerPrefs.GetInt("_1_2")));
         Assert.Equal(new[] { "_1", "Loading", "Home" }, Loads);
     }
 }
