@@ -250,12 +250,11 @@ public class Unit : MonoBehaviour
             _Hp=_Hp-Damage;
             an.SetTrigger("hurt");
             an.SetInteger("action", 3);
-            int Random= UnityEngine.Random.Range(0, 4);
+            int Random= UnityEngine.Random.Range(0, Effect.Count);
             RaycastHit2D[] Hit =Physics2D.RaycastAll(transform.position, Vector3.down);
             foreach (var h in Hit)
             {
-                // Spawns one effect at the first Land under the unit. Effect[Random] assumes
-                // Effect holds at least 4 entries, since Random is drawn from 0 to 3.
+                // Spawns one effect, drawn at random from Effect, at the first Land under the unit.
                 if (h.collider.tag == "Land" && Effect.Count > 0)
                 {
                     Instantiate(Effect[Random], h.point, Quaternion.identity);
@@ -327,10 +326,8 @@ public class Unit : MonoBehaviour
     {
         if(_Buff.Contains("BottonCreat")&& I.GetComponent<Item>().Condition == Condition)
         {
-            // RaycastAll takes a direction, but this passes a position-based vector, so the ray
-            // direction depends on where the unit stands. Every Land hit moves _Items[0]; the last
-            // hit found wins.
-            RaycastHit2D[] Hit = Physics2D.RaycastAll(transform.position, transform.position+transform.localScale.x*Vector3.down * 5);
+            // Every Land hit moves _Items[0]; the last hit found wins.
+            RaycastHit2D[] Hit = Physics2D.RaycastAll(transform.position, transform.localScale.x*Vector3.down * 5);
             Debug.DrawLine(transform.position, transform.position + transform.localScale.x * Vector3.down * 5);
             foreach(var i in Hit)
             {

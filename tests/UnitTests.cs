@@ -30,6 +30,7 @@ public class UnitTests : Play
         OpenLevel();
         Unit joker = Get<Unit>("Joker");
         joker.Active = true;
+        joker.Effect.Add(new GameObject("Dust"));
         joker.Hurt(2);
         Frames(1);
         Assert.Equal(2, joker._Hp);
@@ -40,6 +41,7 @@ public class UnitTests : Play
         Assert.Equal(-2, joker.GetComponent<Animator>().parameters["action"]);
         Assert.False(joker.GetComponent<Collider2D>().enabled);
         Assert.Equal(2, joker.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.NotNull(GameObject.Find("Dust(Clone)"));
     }
 
     [Fact]
@@ -77,6 +79,7 @@ public class UnitTests : Play
         Press(KeyCode.X);
         GameObject box = Obj("JolerBox1");
         Assert.True(box.activeSelf);
+        Assert.Equal(-12, box.transform.position.x, 2);
         Assert.Equal(-2, box.transform.position.y, 2);
         Assert.Equal(0, Get<Story_0>("Story")._Story[1]);
         Assert.NotNull(GameObject.Find("JokerLaugh(Clone)"));
