@@ -298,7 +298,7 @@ public class Trigger : MonoBehaviour
 			}
 		}
 		if (_Buff.Contains ("Box")) {
-			if (an != null) {
+			if (an.Count > 0) {
 				an [0].SetTrigger ("Start");
 
 			}
@@ -344,9 +344,8 @@ public class Trigger : MonoBehaviour
                     Destroy(_Instance, 1);
 				}
 			} else {
-				if (_Voice.Count > 0) {
-                    // A locked door plays the second voice, so _Voice needs two entries when it
-                    // can be locked.
+				if (_Voice.Count > 1) {
+                    // A locked door plays the second voice, when it has one.
                     GameObject _Instance = (GameObject)Instantiate(_Voice[1], Point.transform.position, Quaternion.identity);
                     Destroy(_Instance, 1);
 				}

@@ -62,6 +62,12 @@ public class TriggerTests : Play
         Assert.True(Obj("Door_2").activeSelf);
         Assert.Null(Player._Item);
         Assert.Equal(At("LockPoint"), At("key_0_0"));
+        Trigger cupboard = Get<Trigger>("Cupboard");
+        cupboard.an.Clear();
+        cupboard._Item.Add(Obj("coin_0"));
+        WalkTo(-75);
+        Press(KeyCode.UpArrow);
+        Assert.Equal(At("CupboardPoint"), At("coin_0"));
     }
 
     [Fact]
