@@ -161,9 +161,12 @@ public class Item : MonoBehaviour
 				{
 					this.GetComponent <SpriteRenderer> ().sortingLayerName = s;
 				}
-				// Gravity is forced to 2 on every falling frame, overriding the value KeepDown or
-				// Use restored.
-				rig.gravityScale = 2;
+				// A fall that begins with no gravity, as from the hand when seated, takes 2; the
+				// gravity that KeepDown or Use restored stays.
+				if (rig.gravityScale == 0)
+				{
+					rig.gravityScale = 2;
+				}
 			}
 			
 			if (_Item.Contains(null))
@@ -622,20 +625,19 @@ public class Item : MonoBehaviour
 		// A sticky item grabs one small item at a time, only while it is not itself falling.
 		if(_Buff.Contains("Viscidity") && !Falling && I.GetComponent<Item>()._Buff.Contains("Small") && _Item.Count < 1)
 		{
+			//들고있으면
+			if (player._Item == I)
+			{
+				// If the grabbed item was in the player's hand, it is dropped first so the hand
+				// releases it; the grab below then sets its parent and gravity.
+				I.GetComponent<Item>().KeepDown(true);
+			}
 			I.GetComponent<Item>().Falling = false;
 			I.GetComponent<Rigidbody2D>().velocity = new Vector3(0,0,0);
 			I.transform.position = Point.transform.position;
 			I.transform.SetParent(Point.transform);
 			I.GetComponent<Rigidbody2D>().gravityScale = 0;
 			I.GetComponent<Item>().Keeped = true;
-			
-			//들고있으면
-			if (player._Item == I)
-			{
-				// If the grabbed item was in the player's hand, it is dropped so the hand releases
-				// it. The drop then resets its parent and gravity.
-				I.GetComponent<Item>().KeepDown(true);
-			}
 			_Item.Add(I);
 		}
 	}
@@ -731,7 +733,7 @@ public class Item : MonoBehaviour
 	void OnTriggerEnter2D (Collider2D other)
 	{
 		//물에 빠졌을때
-		if (other.tag == "Water" && Condition == "Fire" && _Item[0] != null)
+		if (other.tag == "Water" && Condition == "Fire" && _Item.Count > 0 && _Item[0] != null)
 		{
 			_Item[0].SetActive(false);
 		}
