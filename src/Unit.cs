@@ -185,7 +185,8 @@ public class Unit : MonoBehaviour
             {
                 if (_Buff.Contains("Joker"))
                 {
-                    if (Ground)
+                    // The lunge waits out CD[3], set from CDTime[3] by the last lunge.
+                    if (Ground && CD[3] <= 0)
                     {
                         // Velocity is zeroed first so the lunge force is not added on top of the
                         // current motion.
