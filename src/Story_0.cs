@@ -291,13 +291,13 @@ public class Story_0 : MonoBehaviour
         {
             // Noon stashes _Unit[1] at point2 and returns _Unit[0] to its start, but only for
             // units still alive.
-            if (_Unit[1].GetComponent<Unit>()._Hp > 0)
+            if (_Unit[1]._Hp > 0)
             {
                 _Unit[1].Active = false;
                 _Unit[1].transform.position = point2.transform.position;
                 _Unit[1].GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
             }
-            if (_Unit[0].GetComponent<Unit>()._Hp > 0)
+            if (_Unit[0]._Hp > 0)
             {
                 _Unit[0].transform.position = _UnitPos[0];
                 _Unit[0].Active = true;
@@ -345,7 +345,7 @@ public class Story_0 : MonoBehaviour
         // at -15.
         if (ThisTime == 3)
         {
-            if (_Unit[1].GetComponent<Unit>()._Hp > 0)
+            if (_Unit[1]._Hp > 0)
             {
                 _Unit[1].Active = false;
                 _Unit[1].transform.position = point2.transform.position;
@@ -391,7 +391,7 @@ public class Story_0 : MonoBehaviour
             }
             tex.text = "悬 物 小 镇 奇 异 现 象 。 在 不 同 时 段 所 买 的 物 品 只 会 在 该 时 段 现 身 且 被 人 使 用\n／";
 
-            if (_Unit[0].GetComponent<Unit>()._Hp > 0)
+            if (_Unit[0]._Hp > 0)
             {
                 _Unit[0].Active = false;
                 _Unit[0].transform.position = point2.transform.position;
@@ -417,7 +417,7 @@ public class Story_0 : MonoBehaviour
     /// </summary>
     public void Moon()
     {
-        cha_1 = new Vector3(0, 0, 0) + Camera.transform.position;
+        cha_1 = Camera.transform.position;
         Moon_Pic.transform.position = new Vector3(cha_1.x / 8, Moon_Pic.transform.position.y, 0);
     }
     public void Story()
@@ -707,26 +707,26 @@ public class Story_0 : MonoBehaviour
         // Below 3 HP, _Unit[1] drops its target and stops the chase music once; CDTime[0] = 3
         // serves as the done-once flag. After that it stays at speed 7 and its face sprite
         // changes.
-        if (_Unit[1].GetComponent<Unit>()._Hp < 3)
+        if (_Unit[1]._Hp < 3)
         {
-            if (_Unit[1].GetComponent<Unit>().CDTime[0] != 3)
+            if (_Unit[1].CDTime[0] != 3)
             {
-                _Unit[1].GetComponent<Unit>().Target = null;
-                _Unit[1].GetComponent<Unit>().CD[0] = 4;
+                _Unit[1].Target = null;
+                _Unit[1].CD[0] = 4;
                 GetComponent<AudioSource>().Stop();
                 GameObject temp2 = Instantiate(_Voise[3], _Unit[1].transform.position, Quaternion.identity);
                 Destroy(temp2, 7);
-                _Unit[1].GetComponent<Unit>().CDTime[0] = 3;
+                _Unit[1].CDTime[0] = 3;
 
 
             }
-            if (_Unit[1].GetComponent<Unit>().CD[0] > 0)
+            if (_Unit[1].CD[0] > 0)
             {
-                _Unit[1].GetComponent<Unit>().GetComponent<Animator>().SetInteger("action", 3);
+                _Unit[1].GetComponent<Animator>().SetInteger("action", 3);
 
             }
 
-            _Unit[1].GetComponent<Unit>().speed = 7;
+            _Unit[1].speed = 7;
             JokerFace.sprite = jokerfacePic;
 
         }

@@ -110,7 +110,7 @@ public class Trigger : MonoBehaviour
 			I.transform.position = Point.transform.position;
 			if (_Voice.Count > 0)
 			{
-                GameObject _Instance = (GameObject)Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
                 Destroy(_Instance, 1);
             }
 
@@ -151,7 +151,7 @@ public class Trigger : MonoBehaviour
 			}
 			if (_Voice.Count > 0)
 			{
-                GameObject _Instance = (GameObject)Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
                 Destroy(_Instance, 1);
                 
 			}
@@ -191,7 +191,7 @@ public class Trigger : MonoBehaviour
 				{
                     // PointBox uses the last voice, unlike the other behaviours, which use the
                     // first.
-                    GameObject _Instance = (GameObject)Instantiate(_Voice[_Voice.Count - 1], Point.transform.position, Quaternion.identity);
+                    GameObject _Instance = Instantiate(_Voice[_Voice.Count - 1], Point.transform.position, Quaternion.identity);
                     Destroy(_Instance, 1);
 				}
 				if (GetComponent<SpriteRenderer> ()) {
@@ -293,7 +293,7 @@ public class Trigger : MonoBehaviour
 				}
 			}
 			if (_Voice.Count > 0) {
-                GameObject _Instance = (GameObject)Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
                 Destroy(_Instance, 1);
 			}
 		}
@@ -303,7 +303,7 @@ public class Trigger : MonoBehaviour
 
 			}
 			if (_Voice.Count > 0) {
-                GameObject _Instance = (GameObject)Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
                 Destroy(_Instance, 1);
 			}
 			if (_Item.Count > 0) {
@@ -317,7 +317,7 @@ public class Trigger : MonoBehaviour
     {
 		if (_Buff.Contains ("TriggerVoice")) {
 			if (_Voice.Count > 0) {
-                GameObject _Instance = (GameObject)Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
                 Destroy(_Instance, 1);
 			}
 		}
@@ -340,13 +340,13 @@ public class Trigger : MonoBehaviour
 			if (!doorLock) {
 				player.transform.position = Point.transform.position;
 				if (_Voice.Count > 0) {
-                    GameObject _Instance = (GameObject)Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                    GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
                     Destroy(_Instance, 1);
 				}
 			} else {
 				if (_Voice.Count > 1) {
                     // A locked door plays the second voice, when it has one.
-                    GameObject _Instance = (GameObject)Instantiate(_Voice[1], Point.transform.position, Quaternion.identity);
+                    GameObject _Instance = Instantiate(_Voice[1], Point.transform.position, Quaternion.identity);
                     Destroy(_Instance, 1);
 				}
 			}
@@ -389,7 +389,7 @@ public class Trigger : MonoBehaviour
             {
                 an[1].SetTrigger("start");
 				if (_Voice.Count > 1) {
-                    GameObject _Instance = (GameObject)Instantiate(_Voice[_Voice.Count-1], transform.position, Quaternion.identity);
+                    GameObject _Instance = Instantiate(_Voice[_Voice.Count-1], transform.position, Quaternion.identity);
                     Destroy(_Instance, 6);
 					
 				}
@@ -400,7 +400,7 @@ public class Trigger : MonoBehaviour
         {
 			an[1].SetTrigger ("start");
 			if (_Voice.Count > 1) {
-                GameObject _Instance = (GameObject)Instantiate(_Voice[_Voice.Count-1], transform.position, Quaternion.identity);
+                GameObject _Instance = Instantiate(_Voice[_Voice.Count-1], transform.position, Quaternion.identity);
                 Destroy(_Instance, 6);     
 			}
 			anBool -= 1;

@@ -12,7 +12,7 @@ public class danrudanchu : MonoBehaviour
     {
         spriteRenderer=GetComponent<SpriteRenderer>();
         Renderer[] allRenderers = gameObject.GetComponentsInChildren<Renderer>(true);
-        spriteRenderer.gameObject.GetComponent<SpriteRenderer>().material.color = new Color(1, 1, 1, 0);
+        spriteRenderer.material.color = new Color(1, 1, 1, 0);
         UI.SetActive(false);
     }
     void Update()
@@ -63,6 +63,6 @@ public class danrudanchu : MonoBehaviour
             // directly.
             renderer.gameObject.GetComponent<SpriteRenderer>().material.color = new Color(1, 1, 1, sped);
         }
-        spriteRenderer.gameObject.GetComponent<SpriteRenderer>().material.color = new Color(1, 1, 1, sped);
+        spriteRenderer.material.color = new Color(1, 1, 1, sped);
     }
 }
