@@ -187,13 +187,13 @@ public class CameraScr : MonoBehaviour
     }
     public void BlackShow_0(float BlackTime, float BlackNumb)
     {
-        float numb = BlackNumb - Numb_B;
+        float gap = BlackNumb - Numb_B;
         // The rate is recomputed from the remaining gap, so alpha eases toward the target. A gap
         // of 0.9 over 0.2 s starts at 4.5 per second. It stops within 0.1 of the target.
-        float numbss = numb / BlackTime;
-        if (numb > 0.1 || numb < -0.1)
+        float rate = gap / BlackTime;
+        if (gap > 0.1 || gap < -0.1)
         {
-            Numb_B = Numb_B + Time.deltaTime * numbss;
+            Numb_B = Numb_B + Time.deltaTime * rate;
         }
         else
         {
@@ -205,13 +205,12 @@ public class CameraScr : MonoBehaviour
     {
         if (_bt)
         {
-            float numb = 1f;
             // Black_1 fades from 1 to 0 at 0.5 per second, about two seconds in FixedUpdate, then
             // resets and clears bt.
-            float numbss = numb / 2;
+            float rate = 0.5f;
             if (Numb_B_1 > 0f)
             {
-                Numb_B_1 = Numb_B_1 - Time.deltaTime * numbss;
+                Numb_B_1 = Numb_B_1 - Time.deltaTime * rate;
                 Black_1.GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, Numb_B_1);
             }
             else

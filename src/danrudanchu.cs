@@ -11,7 +11,6 @@ public class danrudanchu : MonoBehaviour
     void Start()
     {
         spriteRenderer=GetComponent<SpriteRenderer>();
-        Renderer[] allRenderers = gameObject.GetComponentsInChildren<Renderer>(true);
         spriteRenderer.material.color = new Color(1, 1, 1, 0);
         UI.SetActive(false);
     }
