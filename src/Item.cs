@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// Pickup behaviour switched by tags in _Buff ("Gun", "Weapon", "WaistTake", "Food", "Box",
 /// "PointBox", "Viscidity", "HoldItem", "Cook" and others). An item tagged "Trigger" skips setup,
-/// so player, rig and s stay unset and the pickup paths must not run for it.
+/// so player, rig and fallLayer stay unset and the pickup paths must not run for it.
 /// </summary>
 public class Item : MonoBehaviour
 {
@@ -36,7 +36,7 @@ public class Item : MonoBehaviour
 	//Player
 	private Player player;
 	//lay
-	private string s;
+	private string fallLayer;
 	
 	public float Length;
 	public float Width;
@@ -78,17 +78,17 @@ public class Item : MonoBehaviour
 				if (this.GetComponent<SpriteRenderer> ().sortingLayerName == "Default")
 				{
 					this.GetComponent<SpriteRenderer> ().sortingLayerName = "Item";
-					// s is the layer restored while falling. Both "Default" and "Decorate" map
-					// back to "Item".
-					s = "Item";
+					// fallLayer is the layer restored while falling. Both "Default" and "Decorate"
+					// map back to "Item".
+					fallLayer = "Item";
 				} 
 				else if (this.GetComponent<SpriteRenderer> ().sortingLayerName == "Decorate")
 				{
-					s = "Item";
+					fallLayer = "Item";
 				}
 				else
 				{
-					s = this.GetComponent<SpriteRenderer> ().sortingLayerName;
+					fallLayer = this.GetComponent<SpriteRenderer> ().sortingLayerName;
 				}
 			}
 			
@@ -159,7 +159,7 @@ public class Item : MonoBehaviour
 				transform.GetChild(0).GetComponent<Collider2D>().isTrigger = false;
 				if (this.GetComponent <SpriteRenderer> () && this.GetComponent <SpriteRenderer> ().sortingLayerName != "Item")
 				{
-					this.GetComponent <SpriteRenderer> ().sortingLayerName = s;
+					this.GetComponent <SpriteRenderer> ().sortingLayerName = fallLayer;
 				}
 				// A fall that begins with no gravity, as from the hand when seated, takes 2; the
 				// gravity that KeepDown or Use restored stays.
@@ -325,9 +325,9 @@ public class Item : MonoBehaviour
 				{
 					foreach (GameObject i in _Item)
 					{
-						GameObject O = GameObject.Instantiate (i,Point.transform.position,Quaternion.identity);
-						O.transform.localScale = new Vector3(4 * player.transform.localScale.x,4,4);
-						Destroy(O,0.1f);
+						GameObject shot = GameObject.Instantiate (i,Point.transform.position,Quaternion.identity);
+						shot.transform.localScale = new Vector3(4 * player.transform.localScale.x,4,4);
+						Destroy(shot,0.1f);
 					}
 				}
 				
@@ -355,9 +355,9 @@ public class Item : MonoBehaviour
 				
 				if (Voice.Count > 2)
 				{
-					GameObject O = GameObject.Instantiate (Voice[2],transform.position,Quaternion.identity );
+					GameObject voice = GameObject.Instantiate (Voice[2],transform.position,Quaternion.identity );
 					
-					Destroy (O, 1) ;
+					Destroy (voice, 1) ;
 				}
 			}
 			//불발
@@ -365,9 +365,9 @@ public class Item : MonoBehaviour
 			{
 				if (Voice.Count > 3)
 				{
-					GameObject O = GameObject.Instantiate (Voice[3],transform.position,Quaternion.identity );
+					GameObject voice = GameObject.Instantiate (Voice[3],transform.position,Quaternion.identity );
 					
-					Destroy (O, 1) ;
+					Destroy (voice, 1) ;
 				}
 			}
 		}
@@ -378,9 +378,9 @@ public class Item : MonoBehaviour
 			
 			if (Voice.Count > 1)
 			{
-				GameObject O = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
+				GameObject voice = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
 				
-				Destroy (O, 1) ;
+				Destroy (voice, 1) ;
 			}
 			GetComponent<Collider2D>().enabled = true;
 			rig.simulated = true;
@@ -392,9 +392,9 @@ public class Item : MonoBehaviour
 		{
 			if (Voice.Count > 0)
 			{
-				GameObject O = GameObject.Instantiate (Voice[0],transform.position,Quaternion.identity );
+				GameObject voice = GameObject.Instantiate (Voice[0],transform.position,Quaternion.identity );
 				
-				Destroy (O, 1) ;
+				Destroy (voice, 1) ;
 			}
 			
 			//_Item가 켜진 것을 기억함
@@ -413,9 +413,9 @@ public class Item : MonoBehaviour
 			{
 				if (Voice.Count > 1)
 				{
-					GameObject O = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
+					GameObject voice = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
 					
-					Destroy (O, 1) ;
+					Destroy (voice, 1) ;
 				}
 				player.PlayerStatec ("Happy");
 				player._ankeep = 2;
@@ -502,9 +502,9 @@ public class Item : MonoBehaviour
 			
 			if (Voice.Count > 1)
 			{
-				GameObject O = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
+				GameObject voice = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
 				
-				Destroy (O, 1) ;
+				Destroy (voice, 1) ;
 			}
 			
 			if (I.GetComponent<AudioSource>())
@@ -534,9 +534,9 @@ public class Item : MonoBehaviour
 			{
 				if (Voice.Count > 1)
 				{
-					GameObject O = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
+					GameObject voice = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
 					
-					Destroy (O, 1) ;
+					Destroy (voice, 1) ;
 				}
 				_Item.Add(I.gameObject);
 				
@@ -556,9 +556,9 @@ public class Item : MonoBehaviour
 				{
 					if (Voice.Count > 1)
 					{
-						GameObject O = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
+						GameObject voice = GameObject.Instantiate (Voice[1],transform.position,Quaternion.identity );
 						
-						Destroy (O, 1) ;
+						Destroy (voice, 1) ;
 					}
 					// Ammo pickup adds the ammo item's count, then parks the ammo at "BoxPoint"
 					// instead of destroying it.
@@ -572,13 +572,13 @@ public class Item : MonoBehaviour
 
 	void Box_Out ()
 	{
-		// Random.Range on ints excludes the max, giving -1, 0 or 1. The loop rejects 0, so num is
+		// Random.Range on ints excludes the max, giving -1, 0 or 1. The loop rejects 0, so way is
 		// ±1 for a left or right toss.
-		int num = UnityEngine.Random.Range (-1, 2);
+		int way = UnityEngine.Random.Range (-1, 2);
 		
-		while (num == 0)
+		while (way == 0)
 		{
-			num = UnityEngine.Random.Range (-1, 2);
+			way = UnityEngine.Random.Range (-1, 2);
 		}
 		
 		if (_Buff.Contains ("Box") && _Item.Count > 0)
@@ -586,7 +586,7 @@ public class Item : MonoBehaviour
 			// Last-in, first-out: the most recently stored item is popped one unit above the box.
 			_Item[_Item.Count-1].transform.localScale = new Vector3(1,1,1);
 			_Item[_Item.Count-1].transform.position = transform.position + new Vector3(0,1,0);
-			_Item[_Item.Count-1].GetComponent<Rigidbody2D> ().AddForce (Vector3.up * 100 + Vector3.left * num * 120);
+			_Item[_Item.Count-1].GetComponent<Rigidbody2D> ().AddForce (Vector3.up * 100 + Vector3.left * way * 120);
 			_Item.Remove (_Item[_Item.Count-1] );
 		}
 	}
@@ -719,9 +719,9 @@ public class Item : MonoBehaviour
 			
 			if (Voice.Count > 0)
 			{
-				GameObject O = GameObject.Instantiate (Voice[0],transform.position,Quaternion.identity );
+				GameObject voice = GameObject.Instantiate (Voice[0],transform.position,Quaternion.identity );
 				
-				Destroy (O, 1) ;
+				Destroy (voice, 1) ;
 			}
 			
 			// Any landing after a fall spills one stored item and ends the falling state.

@@ -46,8 +46,8 @@ public class Story_0 : MonoBehaviour
     public GameObject SleepPoint;
     public Trigger DiskBox;
     public Text tex;
-    bool sl;
-    Vector3 cha_1 = new Vector3(0, 0, 0);
+    bool wasAwake;
+    Vector3 cameraPos = new Vector3(0, 0, 0);
 
     public List<Text> teachtext;
     public GameObject[] cateyes;
@@ -61,7 +61,7 @@ public class Story_0 : MonoBehaviour
     public Sprite jokerfacePic;
     public bool AP = true;
 
-    bool sl2 = true;
+    bool startAsleep = true;
     void Start()
     {
 
@@ -225,7 +225,7 @@ public class Story_0 : MonoBehaviour
             cateyes[0].GetComponent<SpriteRenderer>().color = new Color(0.23529412f, 0.23529412f, 0.23529412f, 1);
             cateyes[1].GetComponent<SpriteRenderer>().color = new Color(0.23529412f, 0.23529412f, 0.23529412f, 1);
             Day++;
-            Moon_Pic.transform.position = new Vector3(cha_1.x / 5, -15, 0);
+            Moon_Pic.transform.position = new Vector3(cameraPos.x / 5, -15, 0);
             DayLight.color = new Color(0.5294118f, 0.5529412f, 0.6156863f, 1);
             HouseLight.color = new Color(0.34509805f, 0.3764706f, 0.45882353f, 1);
             foreach (SpriteRenderer sp in SkyPic)
@@ -302,7 +302,7 @@ public class Story_0 : MonoBehaviour
                 _Unit[0].transform.position = _UnitPos[0];
                 _Unit[0].Active = true;
             }
-            Moon_Pic.transform.position = new Vector3(cha_1.x / 5, -15, 0);
+            Moon_Pic.transform.position = new Vector3(cameraPos.x / 5, -15, 0);
             DayLight.color = new Color(1, 1, 1, 1);
             HouseLight.color = new Color(1, 1, 1, 1);
             foreach (SpriteRenderer sp in SkyPic)
@@ -354,7 +354,7 @@ public class Story_0 : MonoBehaviour
             cateyes[0].GetComponent<SpriteRenderer>().color = new Color(1, 0, 0, 1);
             cateyes[1].GetComponent<SpriteRenderer>().color = new Color(1, 0, 0, 1);
 
-            Moon_Pic.transform.position = new Vector3(cha_1.x / 5, 4.6f, 0);
+            Moon_Pic.transform.position = new Vector3(cameraPos.x / 5, 4.6f, 0);
             DayLight.color = new Color(0, 0, 0, 1);
             HouseLight.color = new Color(0.08f, 0.08f, 0.08f, 1);
             foreach (SpriteRenderer sp in SkyPic)
@@ -417,16 +417,16 @@ public class Story_0 : MonoBehaviour
     /// </summary>
     public void Moon()
     {
-        cha_1 = Camera.transform.position;
-        Moon_Pic.transform.position = new Vector3(cha_1.x / 8, Moon_Pic.transform.position.y, 0);
+        cameraPos = Camera.transform.position;
+        Moon_Pic.transform.position = new Vector3(cameraPos.x / 8, Moon_Pic.transform.position.y, 0);
     }
     public void Story()
     {
-        // On a fresh save the player starts asleep at a fixed spot once per scene load; sl2 blocks
-        // any repeat.
+        // On a fresh save the player starts asleep at a fixed spot once per scene load; startAsleep
+        // blocks any repeat.
         if (PlayerPrefs.GetInt("First") == 0)
         {
-            if (sl2)
+            if (startAsleep)
             {
                 Camera.bt = true;
                 player.transform.position = new Vector2(-84.02f, -2.04f);
@@ -435,7 +435,7 @@ public class Story_0 : MonoBehaviour
                 player.Sleep(true);
                 player._Hp = 3;
                 player.Hurt = false;
-                sl2 = false;
+                startAsleep = false;
             }
 
 
@@ -472,17 +472,17 @@ public class Story_0 : MonoBehaviour
         //判断是否一睡
         if (player.sleep)
         {
-            if (sl)
+            if (wasAwake)
             {
                 DayTime();
 
-                sl = false;
+                wasAwake = false;
             }
 
         }
         else
         {
-            sl = true;
+            wasAwake = true;
         }
         // _Story[0]: 1 means waiting for the candle, 0 means _Item[1] is shown until the player or
         // the candle comes within 3 units in x, and -1 means done. The state-0 check looks the
@@ -524,8 +524,8 @@ public class Story_0 : MonoBehaviour
                 if (GameObject.Find(_Voise[1].name + "(Clone)") == null)
                 {
 
-                    GameObject temp2 = Instantiate(_Voise[1], player.transform.position, Quaternion.identity);
-                    Destroy(temp2, 3);
+                    GameObject voice = Instantiate(_Voise[1], player.transform.position, Quaternion.identity);
+                    Destroy(voice, 3);
                 }
                 _Story[1] = 0;
             }
@@ -557,8 +557,8 @@ public class Story_0 : MonoBehaviour
                 if (GameObject.Find(_Voise[0].name + "(Clone)") == null)
                 {
 
-                    GameObject temp2 = Instantiate(_Voise[0], player.transform.position, Quaternion.identity);
-                    Destroy(temp2, 10);
+                    GameObject voice = Instantiate(_Voise[0], player.transform.position, Quaternion.identity);
+                    Destroy(voice, 10);
                 }
 
             }
@@ -658,16 +658,16 @@ public class Story_0 : MonoBehaviour
                         }
                         else
                         {
-                            GameObject temp2 = Instantiate(_Voise[2], player.transform.position, Quaternion.identity);
-                            Destroy(temp2, 3);
+                            GameObject voice = Instantiate(_Voise[2], player.transform.position, Quaternion.identity);
+                            Destroy(voice, 3);
                             _StoryObject[1].GetComponent<Animator>().SetTrigger("start");
                             player._Hp = 1;
                         }
                     }
                     else
                     {
-                        GameObject temp2 = Instantiate(_Voise[2], player.transform.position, Quaternion.identity);
-                        Destroy(temp2, 3);
+                        GameObject voice = Instantiate(_Voise[2], player.transform.position, Quaternion.identity);
+                        Destroy(voice, 3);
                         _StoryObject[1].GetComponent<Animator>().SetTrigger("start");
                         player._Hp = 1;
                     }
@@ -714,8 +714,8 @@ public class Story_0 : MonoBehaviour
                 _Unit[1].Target = null;
                 _Unit[1].CD[0] = 4;
                 GetComponent<AudioSource>().Stop();
-                GameObject temp2 = Instantiate(_Voise[3], _Unit[1].transform.position, Quaternion.identity);
-                Destroy(temp2, 7);
+                GameObject voice = Instantiate(_Voise[3], _Unit[1].transform.position, Quaternion.identity);
+                Destroy(voice, 7);
                 _Unit[1].CDTime[0] = 3;
 
 

@@ -110,8 +110,8 @@ public class Trigger : MonoBehaviour
 			I.transform.position = Point.transform.position;
 			if (_Voice.Count > 0)
 			{
-                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
-                Destroy(_Instance, 1);
+                GameObject voice = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                Destroy(voice, 1);
             }
 
         }
@@ -151,8 +151,8 @@ public class Trigger : MonoBehaviour
 			}
 			if (_Voice.Count > 0)
 			{
-                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
-                Destroy(_Instance, 1);
+                GameObject voice = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                Destroy(voice, 1);
                 
 			}
 			if (I.GetComponent<AudioSource> ()) {
@@ -191,8 +191,8 @@ public class Trigger : MonoBehaviour
 				{
                     // PointBox uses the last voice, unlike the other behaviours, which use the
                     // first.
-                    GameObject _Instance = Instantiate(_Voice[_Voice.Count - 1], Point.transform.position, Quaternion.identity);
-                    Destroy(_Instance, 1);
+                    GameObject voice = Instantiate(_Voice[_Voice.Count - 1], Point.transform.position, Quaternion.identity);
+                    Destroy(voice, 1);
 				}
 				if (GetComponent<SpriteRenderer> ()) {
 					I.GetComponent<SpriteRenderer> ().sortingLayerName = GetComponent<SpriteRenderer> ().sortingLayerName;
@@ -293,8 +293,8 @@ public class Trigger : MonoBehaviour
 				}
 			}
 			if (_Voice.Count > 0) {
-                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
-                Destroy(_Instance, 1);
+                GameObject voice = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                Destroy(voice, 1);
 			}
 		}
 		if (_Buff.Contains ("Box")) {
@@ -303,8 +303,8 @@ public class Trigger : MonoBehaviour
 
 			}
 			if (_Voice.Count > 0) {
-                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
-                Destroy(_Instance, 1);
+                GameObject voice = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                Destroy(voice, 1);
 			}
 			if (_Item.Count > 0) {
 				_Item [0].transform.position = Point.transform.position;
@@ -317,8 +317,8 @@ public class Trigger : MonoBehaviour
     {
 		if (_Buff.Contains ("TriggerVoice")) {
 			if (_Voice.Count > 0) {
-                GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
-                Destroy(_Instance, 1);
+                GameObject voice = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                Destroy(voice, 1);
 			}
 		}
 		if (_Buff.Contains ("TriggerChangeWay")) {
@@ -340,14 +340,14 @@ public class Trigger : MonoBehaviour
 			if (!doorLock) {
 				player.transform.position = Point.transform.position;
 				if (_Voice.Count > 0) {
-                    GameObject _Instance = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
-                    Destroy(_Instance, 1);
+                    GameObject voice = Instantiate(_Voice[0], Point.transform.position, Quaternion.identity);
+                    Destroy(voice, 1);
 				}
 			} else {
 				if (_Voice.Count > 1) {
                     // A locked door plays the second voice, when it has one.
-                    GameObject _Instance = Instantiate(_Voice[1], Point.transform.position, Quaternion.identity);
-                    Destroy(_Instance, 1);
+                    GameObject voice = Instantiate(_Voice[1], Point.transform.position, Quaternion.identity);
+                    Destroy(voice, 1);
 				}
 			}
 		}
@@ -389,8 +389,8 @@ public class Trigger : MonoBehaviour
             {
                 an[1].SetTrigger("start");
 				if (_Voice.Count > 1) {
-                    GameObject _Instance = Instantiate(_Voice[_Voice.Count-1], transform.position, Quaternion.identity);
-                    Destroy(_Instance, 6);
+                    GameObject voice = Instantiate(_Voice[_Voice.Count-1], transform.position, Quaternion.identity);
+                    Destroy(voice, 6);
 					
 				}
                 anBool = -1;
@@ -400,8 +400,8 @@ public class Trigger : MonoBehaviour
         {
 			an[1].SetTrigger ("start");
 			if (_Voice.Count > 1) {
-                GameObject _Instance = Instantiate(_Voice[_Voice.Count-1], transform.position, Quaternion.identity);
-                Destroy(_Instance, 6);     
+                GameObject voice = Instantiate(_Voice[_Voice.Count-1], transform.position, Quaternion.identity);
+                Destroy(voice, 6);     
 			}
 			anBool -= 1;
         }

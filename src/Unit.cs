@@ -251,14 +251,14 @@ public class Unit : MonoBehaviour
             _Hp=_Hp-Damage;
             an.SetTrigger("hurt");
             an.SetInteger("action", 3);
-            int Random= UnityEngine.Random.Range(0, Effect.Count);
-            RaycastHit2D[] Hit =Physics2D.RaycastAll(transform.position, Vector3.down);
-            foreach (var h in Hit)
+            int effect= UnityEngine.Random.Range(0, Effect.Count);
+            RaycastHit2D[] hits =Physics2D.RaycastAll(transform.position, Vector3.down);
+            foreach (var h in hits)
             {
                 // Spawns one effect, drawn at random from Effect, at the first Land under the unit.
                 if (h.collider.tag == "Land" && Effect.Count > 0)
                 {
-                    Instantiate(Effect[Random], h.point, Quaternion.identity);
+                    Instantiate(Effect[effect], h.point, Quaternion.identity);
                     break;
                 }
             }
@@ -266,8 +266,8 @@ public class Unit : MonoBehaviour
             Target = player.gameObject;
             if (_Voice.Count > 0)
             {
-                var VoiceAtt = Instantiate(_Voice[0], transform.position, Quaternion.identity);
-                Destroy(VoiceAtt, 1);
+                var voice = Instantiate(_Voice[0], transform.position, Quaternion.identity);
+                Destroy(voice, 1);
             }
             // Being hit locks the unit for one second: while CD[0] > 0, Update skips retargeting
             // and _Action skips Idle/Follow for units without an Item component.
@@ -328,14 +328,14 @@ public class Unit : MonoBehaviour
         if(_Buff.Contains("BottonCreat")&& I.GetComponent<Item>().Condition == Condition)
         {
             // Every Land hit moves _Items[0]; the last hit found wins.
-            RaycastHit2D[] Hit = Physics2D.RaycastAll(transform.position, transform.localScale.x*Vector3.down * 5);
+            RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, transform.localScale.x*Vector3.down * 5);
             Debug.DrawLine(transform.position, transform.position + transform.localScale.x * Vector3.down * 5);
-            foreach(var i in Hit)
+            foreach(var h in hits)
             {
-                if (i.collider.tag == "Land")
+                if (h.collider.tag == "Land")
                 {
                     _Items[0].SetActive(true);
-                    _Items[0].transform.position = i.point + new Vector2(0, 0.5f);
+                    _Items[0].transform.position = h.point + new Vector2(0, 0.5f);
                 }
             } 
         }
