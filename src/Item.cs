@@ -417,7 +417,7 @@ public class Item : MonoBehaviour
 					
 					Destroy (voice, 1) ;
 				}
-				player.PlayerStatec ("Happy");
+				player.PlayerState ("Happy");
 				player._ankeep = 2;
 				// Eating does not destroy at once. Update counts DestroyTime down, then releases
 				// the item and parks it.

@@ -150,7 +150,7 @@ public class Player : MonoBehaviour
         an.SetTrigger("sit");
     }
 
-    public void PlayerStatec(string state)
+    public void PlayerState(string state)
     {
         an.SetTrigger(state);
     }

@@ -15,7 +15,7 @@ public class Public : MonoBehaviour
         ClothesNumbEd = PlayerPrefs.GetInt("ClothesEd");
     }
 
-    public void ChanegClothse()
+    public void ChangeClothes()
     {
         GameObject.FindWithTag("Player").GetComponent<Animator>().SetInteger("Clothes", ClothesNumb);
     }

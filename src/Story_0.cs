@@ -76,7 +76,7 @@ public class Story_0 : MonoBehaviour
         if ((GameObject.Find("Public") != null))
         {
             print("成功");
-            GameObject.Find("Public").GetComponent<Public>().ChanegClothse();
+            GameObject.Find("Public").GetComponent<Public>().ChangeClothes();
         }
         else
         {

@@ -234,14 +234,14 @@ public class Trigger : MonoBehaviour
 				if (ClothNumb != Public.ClothesNumb) {
 					Public.ClothesNumbEd = Public.ClothesNumb;
 					Public.ClothesNumb = ClothNumb;
-					GameObject.Find ("Public").GetComponent<Public> ().ChanegClothse ();
+					GameObject.Find ("Public").GetComponent<Public> ().ChangeClothes ();
 					print ("a");
 					PlayerPrefs.SetInt ("Clothes", Public.ClothesNumb);
 					PlayerPrefs.SetInt ("ClothesEd", Public.ClothesNumbEd);
 				} else {
 					Public.ClothesNumb = 0;
 					Public.ClothesNumbEd = 0;
-					GameObject.Find ("Public").GetComponent<Public> ().ChanegClothse ();
+					GameObject.Find ("Public").GetComponent<Public> ().ChangeClothes ();
 					PlayerPrefs.SetInt ("Clothes", 0);
 					PlayerPrefs.SetInt ("ClothesEd", 0);
 				}
