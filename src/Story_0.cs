@@ -511,10 +511,6 @@ public class Story_0 : MonoBehaviour
             }
         }
 
-        if (_Unit[1]._Hp <= 0)
-        {
-
-        }
         // Name lookup with "(Clone)" keeps a second copy of the voice from spawning while one is
         // still alive.
         if (_Story[1] == 1)

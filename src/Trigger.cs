@@ -124,9 +124,6 @@ public class Trigger : MonoBehaviour
 		if (I.GetComponent<Item>().Condition == Condition) {
 			doorLock = true;
 		}
-		if (_Buff.Contains("ChangeWay")) {
-
-		}
 		// Only a falling disk is taken, so a disk already placed here, which has Falling cleared,
 		// is not handled again every frame it stays inside.
 		if (_Buff.Contains("DiskBox") && I.GetComponent<Item>().Condition == Condition&&I.GetComponent<Item>().Falling)
@@ -404,9 +401,6 @@ public class Trigger : MonoBehaviour
                 Destroy(voice, 6);     
 			}
 			anBool -= 1;
-        }
-        if (anBool == -1)
-        {
         }
     }
     private void OnTriggerEnter2D(Collider2D other)

@@ -436,8 +436,6 @@ public class Unit : MonoBehaviour
         {
             CD[3] = CD[3] - Time.deltaTime;
         }
-        else
-        { }
     }
 
     private void OnCollisionEnter2D(Collision2D other)
@@ -493,12 +491,8 @@ public class Unit : MonoBehaviour
                         rig.AddForce(Vector3.up * 400 + Vector3.left * transform.localScale.x * 100);
                     }
                 }
-                else
-                { }
             }
         }
-        else
-        { }
         if (_Buff.Contains("Zombie"))
         {
             GetComponent<Rigidbody2D>().AddForce(Vector3.up * 200);
