@@ -73,7 +73,7 @@ public class Story_0 : MonoBehaviour
         _UnitPos[0] = _Unit[0].transform.position;
         _Unit[1].Active = false;
 
-        if ((GameObject.Find("Public") != null))
+        if (GameObject.Find("Public") != null)
         {
             print("成功");
             GameObject.Find("Public").GetComponent<Public>().ChangeClothes();
